@@ -22,7 +22,7 @@ namespace Welririx.Billing
 
 		//constant declaration
 		private const string m_PAGE = "/TransferBalance.aspx";
-		private const string m_CREDITBALANCEAscx = "/CreditBalance.ascx";
+		private const string m_CREDITBALANCEAscx = "/TransferCreditBalance.ascx";
 		private const string m_DEBITBALANCESAscx = "/DebitBalances.ascx";
 		private const string m_PROPERTYBASEDDEBITBALANCEAscx = "/PropertyBasedDebitBalance.ascx";
 		private const string m_NONPROPERTYBASEDDEBITBALANCEAscx = "/NonPropertyBasedDebitBalance.ascx";
@@ -48,7 +48,7 @@ namespace Welririx.Billing
 		private const string m_TOACCOUNTNUMBEREditBox = "ebToAccountNumber";
 		private const string m_PROPERTYDEBITBALANCECheckBox = "cbPropertyDebitBalance";
 		private const string m_NONPROPERTYDEBITBALANCECheckBox = "cbNonPropertyDebitBalance";
-		private const string m_TRANSFERFROMACCOUNTNUMBERLabel = "lblFromAccountNumber";
+		private const string m_TRANSFERFROMACCOUNTNUMBERLabel = "lblTransferFromAccountNumber";
 		private const string m_CREDITBALANCELabel = "lblCreditBalance";
 		private const string m_BILLTYPEEditBox = "ebBillType";
 
