@@ -1,4 +1,4 @@
-// Stand-in for the Welririx framework (Welririx.UI.Web.Controls): the page that shows an applet's view and its commands.
+// Stand-in for the Welririx framework (Welririx.UI.Web.Controls): the page that shows an applet's view and commands.
 using System;
 using System.Collections.Generic;
 using System.Web;
@@ -7,9 +7,7 @@ using Welririx.Core;
 
 namespace Welririx.UI.Web.Controls
 {
-	/// <summary>
-	/// Shows the view of the applet that its URL names, runs the applet's handlers and shows the queued commands.
-	/// </summary>
+	/// <summary>Shows the view of the applet that its URL names, runs its handlers and shows the queued commands.</summary>
 	public class Page : System.Web.UI.Page
 	{
 		private const string m_COMMANDS = "Welririx.Commands";
@@ -19,14 +17,9 @@ namespace Welririx.UI.Web.Controls
 		internal List<CmdShowMessageBox> m_lstMessageBoxes;
 		private readonly Dictionary<Control, string> m_dicValidationMsgs = new Dictionary<Control, string>();
 
-		/// <summary>
-		/// The applet whose view the page shows.
-		/// </summary>
 		public ChildVisualApplet Applet { get; private set; }
 
-		/// <summary>
-		/// Queues a command for the page that renders next.
-		/// </summary>
+		/// <summary>Queues a command for the next page rendered.</summary>
 		public Result AddCommand(Command p_objCommand)
 		{
 			Result res = Result.Success;
@@ -36,26 +29,12 @@ namespace Welririx.UI.Web.Controls
 			return res;
 		}
 
-		/// <summary>
-		/// Shows a failed result in a message box.
-		/// </summary>
 		public void ShowResult(Result p_res)
 		{
 			if(!p_res.IsSuccess)
 				AddCommand(new CmdShowMessageBox(p_res.Message, CmdShowMessageBox.MessageBoxType.Error, NullDefault.StringDefault, null, CmdShowMessageBox.MessageBoxButton.OK));
 		}
 
-		/// <summary>
-		/// Calls the applet's handler for the control and shows its result.
-		/// </summary>
-		internal void RunHandler(string p_sHandler, string p_sSourceID)
-		{
-			ShowResult(Applet.RunHandler(p_sHandler, p_sSourceID));
-		}
-
-		/// <summary>
-		/// Finds the applet and loads its swapped view.
-		/// </summary>
 		protected override void OnInit(EventArgs e)
 		{
 			base.OnInit(e);
@@ -64,9 +43,7 @@ namespace Welririx.UI.Web.Controls
 				Applet.LoadView();
 		}
 
-		/// <summary>
-		/// Fills the view on the first load; on a postback from a message box button, calls the boxes' delegates.
-		/// </summary>
+		/// <summary>Fills the view on a first load; a message box button calls the shown boxes' delegates.</summary>
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
@@ -80,13 +57,11 @@ namespace Welririx.UI.Web.Controls
 			{
 				foreach(CmdShowMessageBox objBox in lstShown)
 					if(null != objBox.m_objDelegate)
-						ShowResult(objBox.m_objDelegate(Enum.Parse(typeof(CmdShowMessageBox.MessageBoxButton), sButton)));
+						ShowResult(objBox.m_objDelegate(sButton));
 			}
 		}
 
-		/// <summary>
-		/// Unless the request is redirected: sets the values and title that wait for the page, and shows the queued commands.
-		/// </summary>
+		/// <summary>Unless redirected: sets the waiting values and title, and runs the queued commands.</summary>
 		protected override void OnPreRender(EventArgs e)
 		{
 			base.OnPreRender(e);
@@ -106,9 +81,6 @@ namespace Welririx.UI.Web.Controls
 			}
 		}
 
-		/// <summary>
-		/// All the controls under p_objRoot.
-		/// </summary>
 		internal static IEnumerable<Control> Descendants(Control p_objRoot)
 		{
 			foreach(Control objChild in p_objRoot.Controls)
@@ -119,9 +91,7 @@ namespace Welririx.UI.Web.Controls
 			}
 		}
 
-		/// <summary>
-		/// The first control whose ID is the name, plain or decorated, or contains it.
-		/// </summary>
+		/// <summary>The first control whose ID is the name, plain or decorated, or contains it.</summary>
 		internal Control FindByName(string p_sName, bool p_bContaining)
 		{
 			string sID = p_sName.Substring(p_sName.LastIndexOf('$') + 1);
@@ -132,9 +102,6 @@ namespace Welririx.UI.Web.Controls
 			return objFound;
 		}
 
-		/// <summary>
-		/// Shows the message beside the control: its parent renders it after the control.
-		/// </summary>
 		internal void SetValidationMsg(Control p_objControl, string p_sMessage)
 		{
 			m_dicValidationMsgs[p_objControl] = p_sMessage;

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Welririx.UI.Web.Controls.Page" %>
-<%-- Stands in for the customer-service screen that opens Transfer Balance for an account. --%>
+<%-- Stands in for the customer-service screen that opens Transfer Balance. --%>
 <script runat="server">
 	/// <summary>
 	/// Opens Transfer Balance for the account key.
@@ -10,7 +10,7 @@
 	}
 </script>
 <html>
-<head runat="server"><title>Customer Service</title></head>
+<head><title>Customer Service</title></head>
 <body>
 	<form id="form1" runat="server">
 		Account key: <asp:TextBox ID="ebAccountKey" runat="server" />

@@ -6,9 +6,7 @@ using Welririx.Core.Business;
 
 namespace Welririx.Billing
 {
-	/// <summary>
-	/// An account in the billing data; its balances are sums of the open amounts of its transactions.
-	/// </summary>
+	/// <summary>An account in the billing data; its balances are sums of the open amounts of its transactions.</summary>
 	public class Account : IAccount
 	{
 		//open transactions of each kind: credits have negative amounts
@@ -16,14 +14,10 @@ namespace Welririx.Billing
 		private const string m_PROPERTYDEBIT = "OpenAmount > 0 AND IsPropertyBased = true";
 		private const string m_NONPROPERTYDEBIT = "OpenAmount > 0 AND IsPropertyBased = false";
 
-		//the adjustment type that a user needs to transfer a balance
 		private const string m_TRANSFERADJUSTMENT = "TransferBalanceAdjustment";
 
 		private readonly string m_sUser;
 
-		/// <summary>
-		/// Creates the account for the user.
-		/// </summary>
 		public Account(string p_sUser)
 		{
 			m_sUser = p_sUser;
@@ -31,18 +25,18 @@ namespace Welririx.Billing
 
 		public int AccountKey { get; set; }
 		public string Number { get; set; }
-		public AccountStatus Status { get; private set; }
-		public Address Address { get; private set; }
-		public bool IsArranged { get; private set; }
-		public decimal DisputedBalance { get; private set; }
-		public bool IsInCollections { get; private set; }
-		public bool IsBankrupt { get; private set; }
-		public bool IsInLien { get; private set; }
-		public bool OnBudgetBilling { get; private set; }
-		public bool HasCredits { get; private set; }
-		public decimal CreditBalance { get; private set; }
-		public decimal PropertyBasedDebitBalance { get; private set; }
-		public decimal NonPropertyBasedDebitBalance { get; private set; }
+		public AccountStatus Status { get; set; }
+		public Address Address { get; set; }
+		public bool IsArranged { get; set; }
+		public decimal DisputedBalance { get; set; }
+		public bool IsInCollections { get; set; }
+		public bool IsBankrupt { get; set; }
+		public bool IsInLien { get; set; }
+		public bool OnBudgetBilling { get; set; }
+		public bool HasCredits { get; set; }
+		public decimal CreditBalance { get; set; }
+		public decimal PropertyBasedDebitBalance { get; set; }
+		public decimal NonPropertyBasedDebitBalance { get; set; }
 
 		public Result LoadByKey()
 		{
@@ -60,22 +54,19 @@ namespace Welririx.Billing
 		{
 			Result res = Result.Success;
 			DataSet objData = BillingData.Load();
-			DataRow objRow = objData.Tables["Account"].Select("Number = '" + Number.Replace("'", "''") + "'").FirstOrDefault();
+			DataRow objRow = objData.Tables["Account"].Select("Number = '" + Number + "'").FirstOrDefault();
 			AccountKey = 0;
 			if(null != objRow)
 				Fill(objData, objRow);
 			return res;
 		}
 
-		/// <summary>
-		/// Applies the open credits to the open debits, in key order, and saves them.
-		/// </summary>
 		public Result ReconcileAccount(DateTime p_dtAsOf)
 		{
 			Result res = Result.Success;
 			DataSet objData = BillingData.Load();
-			DataRow[] objCredits = OpenTransactions(objData, AccountKey, m_CREDIT);
-			DataRow[] objDebits = OpenTransactions(objData, AccountKey, "OpenAmount > 0");
+			DataRow[] objCredits = OpenTransactions(objData, m_CREDIT);
+			DataRow[] objDebits = OpenTransactions(objData, "OpenAmount > 0");
 			decimal dApplied = Math.Min(-Sum(objCredits), Sum(objDebits));
 			Apply(objCredits, dApplied);
 			Apply(objDebits, dApplied);
@@ -95,10 +86,7 @@ namespace Welririx.Billing
 			return res;
 		}
 
-		/// <summary>
-		/// For each chosen kind: closes the open transactions, posts the transfer adjustment on this account and
-		/// the amount, open, on the target; a credit sets the target's credit flag.
-		/// </summary>
+		/// <summary>Per kind: closes the open transactions, posts the adjustment here and the amount, open, on the target.</summary>
 		public Result TransferBalance(IAccount p_objTargetAccount, bool p_bCredit, bool p_bPropertyBased, bool p_bNonPropertyBased, int p_iBillTypeKey, ref bool p_bTransferred)
 		{
 			Result res = Result.Success;
@@ -122,7 +110,7 @@ namespace Welririx.Billing
 
 		private void Move(DataSet p_objData, string p_sKind, bool p_bPropertyBased, int p_iTargetAccountKey, int p_iBillTypeKey)
 		{
-			DataRow[] objRows = OpenTransactions(p_objData, AccountKey, p_sKind);
+			DataRow[] objRows = OpenTransactions(p_objData, p_sKind);
 			decimal dAmount = Sum(objRows);
 			Apply(objRows, Math.Abs(dAmount));
 			DataTable objTransactions = p_objData.Tables["Transaction"];
@@ -136,8 +124,7 @@ namespace Welririx.Billing
 			AccountKey = (int)p_objRow["AccountKey"];
 			Number = (string)p_objRow["Number"];
 			Status = (AccountStatus)Enum.Parse(typeof(AccountStatus), (string)p_objRow["Status"]);
-			Address = new Address();
-			Address.AddressKey = (int)p_objRow["AddressKey"];
+			Address = new Address { AddressKey = (int)p_objRow["AddressKey"] };
 			IsArranged = (bool)p_objRow["IsArranged"];
 			DisputedBalance = (decimal)p_objRow["DisputedBalance"];
 			IsInCollections = (bool)p_objRow["IsInCollections"];
@@ -150,9 +137,9 @@ namespace Welririx.Billing
 
 		private void SetBalances(DataSet p_objData)
 		{
-			CreditBalance = -Sum(OpenTransactions(p_objData, AccountKey, m_CREDIT));
-			PropertyBasedDebitBalance = Sum(OpenTransactions(p_objData, AccountKey, m_PROPERTYDEBIT));
-			NonPropertyBasedDebitBalance = Sum(OpenTransactions(p_objData, AccountKey, m_NONPROPERTYDEBIT));
+			CreditBalance = -Sum(OpenTransactions(p_objData, m_CREDIT));
+			PropertyBasedDebitBalance = Sum(OpenTransactions(p_objData, m_PROPERTYDEBIT));
+			NonPropertyBasedDebitBalance = Sum(OpenTransactions(p_objData, m_NONPROPERTYDEBIT));
 		}
 
 		private static DataRow FindAccount(DataSet p_objData, int p_iAccountKey)
@@ -160,9 +147,9 @@ namespace Welririx.Billing
 			return p_objData.Tables["Account"].Select("AccountKey = " + p_iAccountKey).FirstOrDefault();
 		}
 
-		private static DataRow[] OpenTransactions(DataSet p_objData, int p_iAccountKey, string p_sKind)
+		private DataRow[] OpenTransactions(DataSet p_objData, string p_sKind)
 		{
-			return p_objData.Tables["Transaction"].Select("AccountKey = " + p_iAccountKey + " AND " + p_sKind, "TransactionKey");
+			return p_objData.Tables["Transaction"].Select("AccountKey = " + AccountKey + " AND " + p_sKind, "TransactionKey");
 		}
 
 		private static decimal Sum(DataRow[] p_objRows)
@@ -170,9 +157,7 @@ namespace Welririx.Billing
 			return p_objRows.Sum(objRow => (decimal)objRow["OpenAmount"]);
 		}
 
-		/// <summary>
-		/// Takes p_dAmount off the open amounts of the rows, in order, toward zero.
-		/// </summary>
+		/// <summary>Takes the amount off the open amounts, in order, toward zero.</summary>
 		private static void Apply(DataRow[] p_objRows, decimal p_dAmount)
 		{
 			foreach(DataRow objRow in p_objRows)

@@ -3,16 +3,12 @@ using System.Web.Hosting;
 
 namespace Welririx.Billing
 {
-	/// <summary>
-	/// The billing data: App_Data/Billing.xml, a DataSet read and written whole.
-	/// </summary>
+	/// <summary>App_Data/Billing.xml, a DataSet read and written whole.</summary>
 	public static class BillingData
 	{
 		private const string m_FILE = "~/App_Data/Billing.xml";
 
-		/// <summary>
-		/// Reads the data file; a value left out of it is its column's default.
-		/// </summary>
+		/// <summary>A value left out is its column's default.</summary>
 		public static DataSet Load()
 		{
 			DataSet objData = new DataSet();
@@ -25,9 +21,6 @@ namespace Welririx.Billing
 			return objData;
 		}
 
-		/// <summary>
-		/// Writes the data file.
-		/// </summary>
 		public static void Save(DataSet p_objData)
 		{
 			p_objData.WriteXml(HostingEnvironment.MapPath(m_FILE), XmlWriteMode.WriteSchema);

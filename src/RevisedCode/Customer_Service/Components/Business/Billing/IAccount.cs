@@ -3,9 +3,6 @@ using Welririx.Core;
 
 namespace Welririx.Core.Business
 {
-	/// <summary>
-	/// Status of an account.
-	/// </summary>
 	public enum AccountStatus
 	{
 		Active,
@@ -13,17 +10,12 @@ namespace Welririx.Core.Business
 		Closed
 	}
 
-	/// <summary>
-	/// The service address of an account.
-	/// </summary>
 	public class Address
 	{
 		public int AddressKey { get; set; }
 	}
 
-	/// <summary>
-	/// A customer account, its standing and its balances.
-	/// </summary>
+	/// <summary>An account; balances are sums of open amounts, the credit positive. HasCredits is the credit flag.</summary>
 	public interface IAccount
 	{
 		int AccountKey { get; set; }
@@ -36,43 +28,21 @@ namespace Welririx.Core.Business
 		bool IsBankrupt { get; }
 		bool IsInLien { get; }
 		bool OnBudgetBilling { get; }
-
-		/// <summary>
-		/// The credit flag: set when a credit reaches the account, turned off when reconciliation leaves none.
-		/// </summary>
 		bool HasCredits { get; }
-
-		/// <summary>
-		/// Sum of the open credits, as a positive amount.
-		/// </summary>
 		decimal CreditBalance { get; }
 		decimal PropertyBasedDebitBalance { get; }
 		decimal NonPropertyBasedDebitBalance { get; }
 
-		/// <summary>
-		/// Loads the account by AccountKey; fails when there is none.
-		/// </summary>
 		Result LoadByKey();
-
-		/// <summary>
-		/// Loads the account by Number; AccountKey is 0 when there is none.
-		/// </summary>
+		/// <summary>Loads the account by Number; AccountKey is 0 when there is none.</summary>
 		Result Load();
 
-		/// <summary>
-		/// Applies the open credits to the open debits; HasCredits tells whether credit is left.
-		/// </summary>
+		/// <summary>Applies the open credits to the open debits; HasCredits tells if credit is left.</summary>
 		Result ReconcileAccount(DateTime p_dtAsOf);
 
-		/// <summary>
-		/// Turns the credit flag off.
-		/// </summary>
 		Result TurnCreditFlagOff();
 
-		/// <summary>
-		/// Moves the chosen balances to the target with the bill type; p_bTransferred is false when the user
-		/// may not use the transfer adjustment.
-		/// </summary>
+		/// <summary>Moves the chosen balances to the target; p_bTransferred is false when the user may not.</summary>
 		Result TransferBalance(IAccount p_objTargetAccount, bool p_bCredit, bool p_bPropertyBased, bool p_bNonPropertyBased, int p_iBillTypeKey, ref bool p_bTransferred);
 	}
 }

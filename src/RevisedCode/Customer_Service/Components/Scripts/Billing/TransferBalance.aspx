@@ -6,7 +6,7 @@
 		<wx:UserControlContainer ID="uccTransferBalance" runat="server" />
 		<wx:NavigationBar ID="navBarTransferBalance" runat="server">
 			<wx:Button ID="btnSave" runat="server" Text="Save" Handler="OnSaveClick" />
-			<wx:Button ID="btnSpace" runat="server" Text=" " Enabled="false" />
+			<wx:Button ID="btnSpace" runat="server" Text=" " />
 			<wx:Button ID="btnCancel" runat="server" Text="Cancel" Handler="OnCancelClick" />
 		</wx:NavigationBar>
 	</form>
