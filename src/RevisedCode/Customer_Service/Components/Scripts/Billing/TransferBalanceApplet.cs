@@ -330,7 +330,7 @@ namespace Welririx.Billing
 			if(p_SelectedAccountInfo.Length > 0)
 			{
 				GridState objGridState = p_SelectedAccountInfo[0] as GridState;
-				if(null != objGridState)
+				if(null != objGridState && objGridState.SelectedRows.Count > 0)
 				{
 					GridState.GridRow objRow = objGridState.SelectedRows[0];
 					string sAccountNumber = Converter.CastToString(objRow.Cells["Account.Number"].Value);
