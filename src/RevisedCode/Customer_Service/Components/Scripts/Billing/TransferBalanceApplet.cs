@@ -139,11 +139,11 @@ namespace Welririx.Billing
 						{
 							if(objAccount.OnBudgetBilling)
 							{
-								res = DisplayMessage("INVALIDTransferBalanceBB", Welririx.UI.Web.Controls.CmdShowMessageBox.MessageBoxType.Error);
+								res = DisplayMessage("INVALIDTransferBalanceBB", CmdShowMessageBox.MessageBoxType.Error);
 							}
 							else
 							{
-								res = DisplayMessage("INVALIDTransferBalance", Welririx.UI.Web.Controls.CmdShowMessageBox.MessageBoxType.Error);
+								res = DisplayMessage("INVALIDTransferBalance", CmdShowMessageBox.MessageBoxType.Error);
 							}
 						}
 						else	//show the TransferBalance page
@@ -452,13 +452,13 @@ namespace Welririx.Billing
 				}
 				if(!res.IsSuccess)
 				{
-					res += new Result(this, (long)AppletResultCodes.FAILEDOperation,ResultSeverity.Failure, 
+					res += new Result(this, AppletResultCodes.FAILEDOperation,ResultSeverity.Failure, 
 						"Display Message failed in DisplayMessage().");
 				}
 			}
 			else
 			{
-				res += new Result(this, (long)AppletResultCodes.FAILEDOperation,ResultSeverity.Failure, 
+				res += new Result(this, AppletResultCodes.FAILEDOperation,ResultSeverity.Failure, 
 					"Unable to read resource file in DisplayMessage().");
 			}
 			return res;
