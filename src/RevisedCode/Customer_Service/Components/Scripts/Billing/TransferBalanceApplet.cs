@@ -474,26 +474,26 @@ namespace Welririx.Billing
 		private Result ValidateUserInputs(out bool p_bValidTargetAccount, IAccount p_objSourceAccount, IAccount p_objTargetAccount)
 		{
 			Result res = Result.Success;
-			bool bAccountsSame = NullDefault.BoolDefault;
+			bool bValidTargetAccount = NullDefault.BoolDefault;
 			//source and target accounts cannot be same
 			if(null != p_objSourceAccount && null != p_objTargetAccount)
 			{
 				if(p_objSourceAccount.AccountKey == p_objTargetAccount.AccountKey)
 				{
-					bAccountsSame = false;
+					bValidTargetAccount = false;
 					//the source account and target accounts are same
 					res += DisplayMessage(m_ACCOUNTSAME, TransferBalanceApplet.m_TOACCOUNTNUMBEREditBox, null);
 				}
 					//Target Account is active and the address must be same when transferring debit.
 				else if (p_objTargetAccount.Status == AccountStatus.Active || p_objTargetAccount.Status == AccountStatus.Inactive)
 				{
-					bAccountsSame = true;
+					bValidTargetAccount = true;
 					// if not credit and criteria="PropertyDebitBalance" and target account address is not same as source account address.
 					if(p_objSourceAccount.PropertyBasedDebitBalance != NullDefault.DecimalDefault && Converter.StringToBoolean(Converter.CastToString(GetControlValueContaining(TransferBalanceApplet.m_PROPERTYDEBITBALANCECheckBox))))
 					{
 						if(p_objTargetAccount.Address.AddressKey != p_objSourceAccount.Address.AddressKey)
 						{
-							bAccountsSame = false;
+							bValidTargetAccount = false;
 							//the source and target account addresses are not same
 							res += DisplayMessage(m_ADDRESSNOTSAME, TransferBalanceApplet.m_PROPERTYDEBITBALANCECheckBox, null);
 						}
@@ -501,7 +501,7 @@ namespace Welririx.Billing
 				}
 				else //the target account is not valid
 				{
-					bAccountsSame = false;
+					bValidTargetAccount = false;
 					//the account is not active
 					res += DisplayMessage(m_ACCOUNTNOTACTIVE, TransferBalanceApplet.m_TOACCOUNTNUMBEREditBox, null);
 				}
@@ -511,7 +511,7 @@ namespace Welririx.Billing
 				res += new Result(this, AppletResultCodes.NULLComponent,ResultSeverity.Failure, 
 					"NULL Source Account or Target Account object in the ValidateTargetAccount().");
 			}
-			p_bValidTargetAccount = bAccountsSame;
+			p_bValidTargetAccount = bValidTargetAccount;
 			return res;
 		}
 
