@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Welririx.Billing.Tests
 {
-	/// <summary>The jobs of Transfer Balance through the served site, from Default.aspx and the seeded data.</summary>
+	/// <summary>Transfer Balance, used through the served site, from Default.aspx and the seeded data.</summary>
 	public class TransferBalanceTests : IClassFixture<Site>
 	{
 		private readonly Site m_objSite;
